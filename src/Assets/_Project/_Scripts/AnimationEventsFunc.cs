@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AnimationEventsFunc : MonoBehaviour
+{
+    public void CompleteTurnover()
+    {
+        GameManager.singleton.CompleteTurnover();
+    }
+}
