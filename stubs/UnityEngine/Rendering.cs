@@ -34,7 +34,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material _material;
-        public Material material { get => _material ??= new Material(); set => _material = value; }
+        public Material material => _material ??= new Material();
     }
 
     public class MeshRenderer : Renderer { }
