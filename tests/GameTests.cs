@@ -195,6 +195,23 @@ public class GameTests
     }
 
     [Fact]
+    public void WithEveryLevelDoneAllArePlayableAndAReplayKeepsTheBestStars()
+    {
+        New();
+        for (int level = 0; level < 6; level++) PlayerPrefs.SetInt(Key + "LevelStars" + level, 3);
+        Click("PreMenu/Play", "MainMenu/Adventures", "CameraScreen/Game");
+        Assert.True(Shown("Level6/PlayerIcon"));
+        Click("Level1");
+        TapUntilShown("Player2", "PanelCompleteRound");
+        Click("PanelCompleteRound/Next");
+        WaitUntilShown("PanelCompleteRound");
+        Click("PanelCompleteRound/Next");
+        WaitUntilShown("PanelCompleteLevel");
+        Assert.True(Shown("TextHeaderComplete") && !Shown("PanelCompleteLevel/Star2"));
+        Assert.Equal(3, PlayerPrefs.GetInt(Key + "LevelStars0"));
+    }
+
+    [Fact]
     public void AdventureRoundsLostGiveNoStarsAndALockedLevelOnlyWarns()
     {
         New();

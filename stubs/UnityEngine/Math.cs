@@ -53,6 +53,11 @@ namespace UnityEngine
         public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
     }
 
+    public static class Mathf
+    {
+        public static int Max(int a, int b) => Math.Max(a, b);
+    }
+
     public static class Random
     {
         static readonly System.Random random = new System.Random();

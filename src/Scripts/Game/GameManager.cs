@@ -675,7 +675,7 @@ public class GameManager : MonoBehaviour
         {
             textHeaderCompleteCL.SetActive(true);
             textHeaderLoseCL.SetActive(false);
-            PlayerPrefs.SetInt(SaveManager.singleton.GetKeyProject() + "LevelStars" + curNumberLevel, curCountWin);
+            PlayerPrefs.SetInt(SaveManager.singleton.GetKeyProject() + "LevelStars" + curNumberLevel, Mathf.Max(curCountWin, PlayerPrefs.GetInt(SaveManager.singleton.GetKeyProject() + "LevelStars" + curNumberLevel)));
         }
         ShowStar(curCountWin);
         panelCompleteLevel.SetTrigger("Show");

@@ -73,6 +73,12 @@ public class AdventuresMenu : MonoBehaviour
             }
         }
 
+        //все уровни пройдены: открыты все, игрок на последнем
+        if (curOpenLevel == -1)
+        {
+            curOpenLevel = levels.Count - 1;
+        }
+
         levels[curOpenLevel].button.transform.Find("PlayerIcon").gameObject.SetActive(true);
         levels[curOpenLevel].button.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
     }
