@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine: vectors, colours, random numbers.
+// A stand-in for the Unity engine: vectors, colours, Mathf, random numbers.
 using System;
 
 namespace UnityEngine
