@@ -86,7 +86,7 @@ public class GameManager : MonoBehaviour
     int curPlayerCounterTurnHandle;//текущее количество оборотов рукояти для режима рулетка
     public bool isGame;//состояние игры
     public enTypeGame currentTypeGame;//тип текущей игры
-    bool isCurrentPlayerOnce = true;//очередь хода первого игрока
+    bool isCurrentPlayerOne = true;//очередь хода первого игрока
     int curRound = 1;//текущий раунд игры для приключений
 
     float forceRotateWheel;//сила раскрутки колеса рулетки
@@ -278,8 +278,8 @@ public class GameManager : MonoBehaviour
         }
         if (curPlayerCounterTurnHandle == 0)
         {
-            isCurrentPlayerOnce = !isCurrentPlayerOnce;
-            if (isCurrentPlayerOnce)
+            isCurrentPlayerOne = !isCurrentPlayerOne;
+            if (isCurrentPlayerOne)
             {
                 leftFacePhoto.SetActive(true);
                 rightFacePhoto.SetActive(false);
@@ -431,7 +431,7 @@ public class GameManager : MonoBehaviour
             item.material.mainTexture = shopMenu.productsRoulette[shopMenu.currentNumberProduct].textureMashine;
         }
         necessaryTurnHandle = Random.Range(7, 20);
-        isCurrentPlayerOnce = true;
+        isCurrentPlayerOne = true;
         curPlayerCounterTurnHandle = 0;
         backWebCamera.gameObject.SetActive(false);
         leftFacePhoto.SetActive(true);
@@ -557,7 +557,7 @@ public class GameManager : MonoBehaviour
             }
             ForexController.singleton.RemoveCharge();
             necessaryTurnHandle = Random.Range(7, 20);
-            isCurrentPlayerOnce = true;
+            isCurrentPlayerOne = true;
             creamMachineRoulette.SetActive(true);
             creamOnFaceRoulette.SetActive(false);
             curPlayerCounterTurnHandle = 0;
@@ -617,7 +617,7 @@ public class GameManager : MonoBehaviour
         else if (currentTypeGame == enTypeGame.ROULETTE)
         {
 
-            if (isCurrentPlayerOnce)
+            if (isCurrentPlayerOne)
             {
                 textHeaderPlayer1.SetActive(false);
                 textHeaderPlayer2.SetActive(true);
