@@ -70,7 +70,7 @@ public class GameManager : MonoBehaviour
     bool isDownArrowRoulette;//состояние опускания вертикальной стрелки для режима рулетка
 
     [Header("Adventures")]
-    public UnityEngine.UI.Image faceEnemy;//лицевая текстура соперника
+    public Image faceEnemy;//лицевая текстура соперника
     [HideInInspector]
     public Sprite faceAnimState1, faceAnimState2, faceAnimPain;//лицевые текстуры соперника
     [HideInInspector]
