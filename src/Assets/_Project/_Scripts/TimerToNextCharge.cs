@@ -10,7 +10,7 @@ public class TimerToNextCharge : MonoBehaviour
     public string rusLabel;
     public string engLabel;
 
-    private DateTime timeLastGetBall;
+    private DateTime timeLastGetCharge;
     private float curTimer;
     private SystemLanguage curLang;
     private ForexController forexController;
@@ -30,14 +30,14 @@ public class TimerToNextCharge : MonoBehaviour
         }
         else
         {
-            timeLastGetBall = DateTime.Parse(PlayerPrefs.GetString(SaveManager.singleton.GetKeyProject() + "TimeLastGetCharge"));
+            timeLastGetCharge = DateTime.Parse(PlayerPrefs.GetString(SaveManager.singleton.GetKeyProject() + "TimeLastGetCharge"));
             GetChargeStartGame();
         }
     }
 
     private void GetChargeStartGame()
     {
-        TimeSpan timeSinceLastCharge = DateTime.Now - timeLastGetBall;
+        TimeSpan timeSinceLastCharge = DateTime.Now - timeLastGetCharge;
 
         if (timeSinceLastCharge.TotalMinutes > intervalBetweenGetBall * 5)
         {
@@ -82,7 +82,7 @@ public class TimerToNextCharge : MonoBehaviour
     private void SetLastGetCharge()
     {
         PlayerPrefs.SetString(SaveManager.singleton.GetKeyProject() + "TimeLastGetCharge", DateTime.Now.ToString());
-        timeLastGetBall = DateTime.Now;
+        timeLastGetCharge = DateTime.Now;
     }
 
     private void Update()
@@ -114,7 +114,7 @@ public class TimerToNextCharge : MonoBehaviour
 
             if (curTimer == 0)
             {
-                timeLastGetBall = DateTime.Now;
+                timeLastGetCharge = DateTime.Now;
                 curTimer = intervalBetweenGetBall * 60;
                 forexController.AddCharge();
             }
