@@ -80,7 +80,7 @@ public class AdventuresMenu : MonoBehaviour
         }
 
         levels[curOpenLevel].button.transform.Find("PlayerIcon").gameObject.SetActive(true);
-        levels[curOpenLevel].button.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
+        levels[curOpenLevel].button.GetComponent<Image>().color = Color.white;
     }
 
     private void ShowStars(int _numLevel, int _countStars)

@@ -57,7 +57,7 @@ public class ForexView : MonoBehaviour
 
         for (int i = 0; i < ForexController.singleton.currentCharge; i++)
         {
-            notch[i].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
+            notch[i].GetComponent<Image>().color = Color.white;
         }
     }
 }
